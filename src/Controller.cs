@@ -138,9 +138,8 @@ public class Controller : MonoBehaviour
 		if (controlledLevel > 33)
 			while (controlledLevel > 33)
 				controlledLevel -= 10;
-		// Indexed by playerLevel, not controlledLevel, so backColour needs an entry for every
-		// level a player can reach.
-		background.color = backColour[playerLevel];
+		// Indexed by the folded level, so backColour needs an entry for each level scene.
+		background.color = backColour[controlledLevel];
 		totalBalls = 100;
 		ballTotalUI.color = Color.white;
 		if (activeLevel != string.Empty)
