@@ -20,7 +20,7 @@ public class Game
 
 	public static void Main(string[] args)
 	{
-		Start(args.Length > 0 ? args[0] : "PlayerPrefs.txt");
+		Start(args.Length > 0 ? args[0] : PlayerPrefs.file);
 		Console.WriteLine(Status());
 		for (string line; (line = Console.ReadLine()) != null;)
 			Console.WriteLine(Do(line));
