@@ -193,7 +193,7 @@ namespace UnityEngine
 			Time.deltaTime = deltaTime;
 			Input.pressed = press;
 			var waiting = coroutines.ToList();
-			// Unity sets no order; here the newest object runs first.
+			// Unity sets no order; newest first lets a spawned cup update before the controller reloads the level.
 			var behaviours = objects.AsEnumerable().Reverse().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>())
 				.Where(b => Application.isPlaying || b.GetType().IsDefined(typeof(ExecuteInEditMode), true)).ToList();
 			foreach (var behaviour in behaviours.Where(b => !b.awoken))
