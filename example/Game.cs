@@ -131,7 +131,7 @@ public class Game
 				controller.Restart();
 				break;
 			case ("retry", ""):
-				((LevelLose)screens[3].GetComponent(typeof(LevelLose))).Reset();
+				((LevelLose)controller.levelLose.GetComponent(typeof(LevelLose))).Reset();
 				break;
 			case ("wait", var text) when float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
 				for (; seconds > frame / 2; seconds -= frame)
