@@ -62,14 +62,14 @@ public class Block : MonoBehaviour
 	{
 		int i = 0;
 		var components = GetComponents(typeof(Collider));
-		int count = ((Array)components).Length;
+		int count = components.Length;
 		while (i < count)
 		{
 			((Collider)components[i]).enabled = false;
 			i++;
 		}
-		iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3((float)0, (float)0, (float)0), "time", 0.100f, "easetype", iTween.EaseType.easeInOutSine));
-		yield return new WaitForSeconds((float)0.100);
+		iTween.ScaleTo(gameObject, iTween.Hash("scale", new Vector3(0, 0, 0), "time", 0.100f, "easetype", iTween.EaseType.easeInOutSine));
+		yield return new WaitForSeconds(0.100f);
 		// The effect keeps its prefab z and takes the block's x and a y raised by 0.5.
 		GameObject newVFX = (GameObject)Instantiate(vfx);
 		Vector3 vfxPosition = newVFX.transform.position;

@@ -115,12 +115,9 @@ public class Controller : MonoBehaviour
 		// or a win.
 		restarted = true;
 		countdown.text = string.Empty;
-		float y = 1.5f;
-		Vector3 vector = Camera.main.transform.position;
-		float z;
-		vector.y = z = y;
-		Vector3 position;
-		Camera.main.transform.position = position = vector;
+		Vector3 position = Camera.main.transform.position;
+		position.y = 1.5f;
+		Camera.main.transform.position = position;
 		StartCoroutine(LoadLevel());
 	}
 
@@ -162,7 +159,7 @@ public class Controller : MonoBehaviour
 		startUI.active = false;
 		gameplayUI.active = true;
 		gameplayLevelUI.text = RuntimeServices.op_Addition("Level ", playerLevel.ToString());
-		yield return new WaitForSeconds((float)0.100);
+		yield return new WaitForSeconds(0.100f);
 		// Cleared after a short wait so a Win countdown that saw the restart has time to quit.
 		restarted = false;
 	}
@@ -175,13 +172,13 @@ public class Controller : MonoBehaviour
 	{
 		if (totalBalls >= targetBalls)
 		{
-			yield return new WaitForSeconds((float)0.100);
+			yield return new WaitForSeconds(0.100f);
 			playerLevel++;
 			PlayerPrefs.SetInt("playerLevel", playerLevel);
 			PlayerPrefs.Save();
 			hasWon = true;
 			winUI.active = true;
-			yield return new WaitForSeconds((float)2);
+			yield return new WaitForSeconds(2f);
 			tapToContinue = true;
 			yield break;
 		}
@@ -230,7 +227,7 @@ public class Controller : MonoBehaviour
 			PlayerPrefs.Save();
 			countdown.text = string.Empty;
 			winUI.active = true;
-			yield return new WaitForSeconds((float)2);
+			yield return new WaitForSeconds(2f);
 			tapToContinue = true;
 		}
 	}
