@@ -24,20 +24,12 @@ public class SnapToGrid : MonoBehaviour
 		if (!Application.isPlaying)
 		{
 			// x and y are rounded to the nearest integer and z is left as it is; 2.6 becomes 3.
-			int num = Mathf.RoundToInt(transform.position.x);
-			Vector3 vector = transform.position;
-			int num2;
-			Vector3 position;
-			float num3;
-			vector.x = num3 = num;
-			Vector3 position2;
-			transform.position = position2 = vector;
-			num2 = Mathf.RoundToInt(transform.position.y);
+			Vector3 position = transform.position;
+			position.x = Mathf.RoundToInt(transform.position.x);
+			transform.position = position;
 			position = transform.position;
-			float num4;
-			position.y = num4 = num2;
-			Vector3 position3;
-			transform.position = position3 = position;
+			position.y = Mathf.RoundToInt(transform.position.y);
+			transform.position = position;
 		}
 	}
 
